@@ -30,6 +30,7 @@ using QBPayments;
 using QBPayments.InvoiceIntuit;
 using QBPayments.PaymentsIdentity;
 using WPFTransactionsCommon.DataAccess;
+using hx = QBExpenseTrackerViewModelEventWrapper;
 
 internal unsafe partial class Module1
 {
@@ -199,7 +200,7 @@ internal unsafe partial class Module1
             var flag2 = WPFEntityLoaderFactory.WPFEntityLoaderBT != null;
             if (flag2)
             {
-                WPFEntityLoaderFactory.WPFEntityLoaderBT.AddNewTxnEntity((QBAllIncomeTransactionEntity)avl((hw*)ptrQbTxnEntity));
+                WPFEntityLoaderFactory.WPFEntityLoaderBT.AddNewTxnEntity((QBAllIncomeTransactionEntity)QBWPFTransactionWrapper_GetTxnModel(ptrQbTxnEntity));
             }
         }
     }
@@ -247,7 +248,7 @@ internal unsafe partial class Module1
             var flag2 = WPFEntityLoaderFactory.WPFEntityLoaderBT != null;
             if (flag2)
             {
-                WPFEntityLoaderFactory.WPFEntityLoaderBT.UpdateTxnEntity((QBAllIncomeTransactionEntity)avl((hw*)ptrQbTxnEntity));
+                WPFEntityLoaderFactory.WPFEntityLoaderBT.UpdateTxnEntity((QBAllIncomeTransactionEntity)QBWPFTransactionWrapper_GetTxnModel(ptrQbTxnEntity));
             }
         }
     }
@@ -322,6 +323,8 @@ internal unsafe partial class Module1
         return @object;
     }
 
+    internal static bool abr;
+
     internal static HWND__* ExpenseTrackerWindowCreate(HWND__* parent, int x, int y, int width, int height)
     {
         var intPtr = new IntPtr(parent);
@@ -376,6 +379,8 @@ internal unsafe partial class Module1
         {
         }
     }
+
+    internal static bool abs;
 
     internal static HWND__* MergeVendorsWindowCreate(HWND__* parent, int x, int y, int width, int height)
     {
@@ -661,6 +666,8 @@ internal unsafe partial class Module1
     {
         QuickBaseLogger.LogInsightsTabClickInfo(id);
     }
+
+    internal static bool abt;
 
     internal static void HomePageInsightsWindowSetRunning([MarshalAs(UnmanagedType.U1)] bool isRunning)
     {
@@ -964,6 +971,14 @@ internal unsafe partial class Module1
         }
         // Returns the parent handle passed in, not a handle to the dialog.
         return parent;
+    }
+
+    internal static IUSHelper* IUSHelperConstruct(IUSHelper* @object)
+    {
+        var slot = (ht*)@new(4U);
+        *(int*)slot = (int)(IntPtr)GCHandle.Alloc(new IUSIntegratorClass());
+        *(int*)@object = (int)slot;
+        return @object;
     }
 
     internal static IUSHelper* IUSHelperAssign(IUSHelper* @object, IUSHelper* other)

@@ -7,18 +7,11 @@ using System.Windows.Interop;
 using Intuit.QBWindows;
 using BDTUI.ViewModel;
 using BDTUI.Model;
-using MMS.UI;
-using MMS.Model;
 using HBUI.ViewModel;
 using HBUI.Model;
-using DocCenterCommon.ViewModel;
 using DocCenterUI.ViewModel;
-using Intuit.HomeBase.RMAdapter;
-using IntuitLicenseCommon.Marshal;
 using SetUp.ViewModel;
 using SetUp.Windows;
-using Model.LicenseMapper;
-using DocCenterUI.Core;
 using BDTUI;
 
 internal unsafe partial class Module1
@@ -167,6 +160,33 @@ internal unsafe partial class Module1
 
      [DebuggerStepThrough]
      [SecurityCritical]
+     internal static unsafe QBWPFTransactionWrapper* QBWPFTransactionWrapper_init(QBWPFTransactionWrapper* e, WPFTransactionsCommon.Model.WPFTransactionEntity t)
+     {
+         GCHandle gCHandle = (GCHandle)((IntPtr)(*(int*)e));
+         gCHandle.Target = t;
+         return e;
+     }
+
+     [DebuggerStepThrough]
+     [SecurityCritical]
+     internal static unsafe void QBWPFTransactionWrapper_ref_cleanup(QBWPFTransactionWrapper* e)
+     {
+         GCHandle gCHandle = (GCHandle)((IntPtr)(*(int*)e));
+         gCHandle.Free();
+         *(int*)e = 0;
+     }
+
+     [DebuggerStepThrough]
+     [SecuritySafeCritical]
+     internal static unsafe QBWPFTransactionWrapper* QBWPFTransactionWrapper_ref_init(QBWPFTransactionWrapper* e)
+     {
+         GCHandle value = GCHandle.Alloc((object)null);
+         *(int*)e = (int)((IntPtr)value).ToPointer();
+         return e;
+     }
+
+     [DebuggerStepThrough]
+     [SecurityCritical]
      internal static unsafe QBBatchDeleteTransactionViewModelEventWrapper* QBBatchDeleteTransactionViewModelEventWrapper_init(QBBatchDeleteTransactionViewModelEventWrapper* e, QBBatchDeleteTransactionViewModelEvent t)
      {
          // Reuses the handle allocated by _ref_init and only retargets it. Calling this before
@@ -198,6 +218,8 @@ internal unsafe partial class Module1
          *(int*)e = (int)((IntPtr)value).ToPointer();
          return e;
      }
+
+    internal static bool BDTIsRunning;
 
     internal static unsafe HWND__* parent_HWND_HWND_get(BatchDeleteTransactionWindow* e)
     {
@@ -275,8 +297,7 @@ internal unsafe partial class Module1
     internal static void BDT_DefaultFilterOptionView(
 		       int defaultFilterValue)
     {
-        // The repository filter is always set to 1; the value passed in is not read.
-        QBBDTDataRepository.Instance.BatchDeleteTxnFilter = 1;
+        QBBDTDataRepository.Instance.BatchDeleteTxnFilter = defaultFilterValue;
     }
 
     internal static void ShowRightClickSelectOption()
@@ -356,6 +377,10 @@ internal unsafe partial class Module1
     /// Zeroing the callbacks means later company-info events have no native handler to reach. Call
     /// this before the native side that owns them is torn down.
     /// </summary>
+    internal static int g_SaveCompanyInfo;
+    internal static int g_HandleButtonPress;
+    internal static int g_ValidateDataChange;
+
     internal static unsafe void UnRegisterAll()
     {
         g_SaveCompanyInfo = 0;
@@ -443,6 +468,29 @@ internal unsafe partial class Module1
     {
         return System.IntPtr.Zero;
     }
+    internal static unsafe HWND__* CompanyInfoEditWindow_Create(HWND__* parent, int x, int y, int width, int height)
+    {
+        HwndSource hwndSource = CreateChildHwndSource(parent, x, y, width, height, CompanyInfoEditWindowProc, new HBUI.View.CompanyInfoEditView());
+        return (HWND__*)hwndSource.Handle.ToPointer();
+    }
+
+    /// <summary>
+    /// Hosts a view in a visible child window of the native parent, with hook receiving its messages.
+    /// </summary>
+    internal static unsafe HwndSource CreateChildHwndSource(HWND__* parent, int x, int y, int width, int height, HwndSourceHook hook, System.Windows.Media.Visual rootVisual)
+    {
+        HwndSourceParameters parameters = new HwndSourceParameters(rootVisual.GetType().Name, width, height);
+        parameters.ParentWindow = (IntPtr)parent;
+        parameters.PositionX = x;
+        parameters.PositionY = y;
+        // WS_CHILD | WS_VISIBLE
+        parameters.WindowStyle = 0x50000000;
+        HwndSource hwndSource = new HwndSource(parameters);
+        hwndSource.AddHook(hook);
+        hwndSource.RootVisual = rootVisual;
+        return hwndSource;
+    }
+
     ///**********************************************
     //            ConfigureFeaturesWindow Functions
     //***********************************************
@@ -477,6 +525,12 @@ internal unsafe partial class Module1
         IntPtr hostWnd = wPFBridge.GetHostWnd();
         return (HWND__*)hostWnd.ToPointer();
     }
+
+    [DllImport("user32.dll")]
+    internal static extern unsafe int IsWindow(HWND__* hWnd);
+
+    [DllImport("user32.dll")]
+    internal static extern unsafe int IsWindowVisible(HWND__* hWnd);
 
     internal static unsafe int AdvancedInventorySetupInProgress()
     {
@@ -532,6 +586,16 @@ internal unsafe partial class Module1
 
         *(int*)e = (int)pWrapper;
         return e;
+    }
+
+    internal static unsafe void DocRecommendation_Destruct(DocRecommendation* e)
+    {
+        DocRecommendationWrapper* ptrWrapper = (DocRecommendationWrapper*)*(int*)e;
+        if (ptrWrapper != null)
+        {
+            DocRecommendationWrapper_Destruct(ptrWrapper);
+            delete((void*)ptrWrapper, 4u);
+        }
     }
 
 
@@ -818,6 +882,18 @@ internal unsafe partial class Module1
     internal static unsafe DocCenterWindow* DocCenterWindow_DocCenterWindow_(DocCenterWindow* e)
     {
         return e;
+    }
+
+    internal static unsafe HWND__* ptrDocCenterWindows;
+    internal static bool IsRunning;
+    internal static int mHapIdMessage;
+
+    internal static unsafe HWND__* DocCenterWindow_Create(HWND__* parent, int x, int y, int width, int height)
+    {
+        HwndSource hwndSource = CreateChildHwndSource(parent, x, y, width, height, DocCenterWindow_Proc, new DocCenterUI.View.DocCenterView());
+        ptrDocCenterWindows = (HWND__*)hwndSource.Handle.ToPointer();
+        IsRunning = true;
+        return ptrDocCenterWindows;
     }
 
     internal static unsafe HWND__* TestWindowHwnd()
