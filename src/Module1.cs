@@ -219,8 +219,6 @@ internal unsafe partial class Module1
          return e;
      }
 
-    internal static bool BDTIsRunning;
-
     internal static unsafe HWND__* parent_HWND_HWND_get(BatchDeleteTransactionWindow* e)
     {
         // The window object's first field is its parent HWND, stored as a 32-bit value.
@@ -309,6 +307,9 @@ internal unsafe partial class Module1
     {
         QBBDTDataRepository.Instance.EnableBillsOnUI = false;
     }
+
+    internal static bool BDTIsRunning;
+
     /// <summary>
     /// Native code clears this flag when the window closes; nothing in this file resets it after
     /// ShowWindow sets it.
@@ -373,14 +374,14 @@ internal unsafe partial class Module1
     {
     }
 
-    /// <summary>
-    /// Zeroing the callbacks means later company-info events have no native handler to reach. Call
-    /// this before the native side that owns them is torn down.
-    /// </summary>
     internal static int g_SaveCompanyInfo;
     internal static int g_HandleButtonPress;
     internal static int g_ValidateDataChange;
 
+    /// <summary>
+    /// Zeroing the callbacks means later company-info events have no native handler to reach. Call
+    /// this before the native side that owns them is torn down.
+    /// </summary>
     internal static unsafe void UnRegisterAll()
     {
         g_SaveCompanyInfo = 0;
@@ -468,6 +469,7 @@ internal unsafe partial class Module1
     {
         return System.IntPtr.Zero;
     }
+
     internal static unsafe HWND__* CompanyInfoEditWindow_Create(HWND__* parent, int x, int y, int width, int height)
     {
         HwndSource hwndSource = CreateChildHwndSource(parent, x, y, width, height, CompanyInfoEditWindowProc, new HBUI.View.CompanyInfoEditView());

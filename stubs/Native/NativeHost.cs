@@ -64,7 +64,7 @@ internal static unsafe class NativeHost
 
     internal static int HapIdMessage;
     internal static int DocFormClosedCount;
-    internal static char* ConnectionStringBlock;
+    internal static char* ConnectionStringBlock { get; private set; }
 
     internal static string ConnectionString
     {

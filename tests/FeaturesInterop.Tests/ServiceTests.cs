@@ -24,7 +24,7 @@ public unsafe class FactsEngineTests
         NativeHost.ConnectionString = "Data Source=Company.QBW";
         ProxyToQb.MultiUserMode = true;
         Module1.IPDFactInvokeNotifyQBStatus(true, false, true, false, true);
-        Module1.IPDFactInvokeCmdTest();
+        int commands = (int)Engine().GetField("CmdTestCount").GetValue(null);
         Module1.IPDFactInvokeCmdTest();
 
         Dictionary<string, string> status = (Dictionary<string, string>)Engine().GetField("LastStatus").GetValue(null);
@@ -33,7 +33,7 @@ public unsafe class FactsEngineTests
             { "APIVersion", "1" }, { "ConnectionString", "Data Source=Company.QBW" }, { "OptInStatus", "true" }, { "CFOpen", "false" },
             { "MultiUserMode", "true" }, { "ServerMode", "true" }, { "ControlledRelease", "false" }, { "IPDFactsEnabledForMultiUser", "true" }
         }, status);
-        Assert.True((int)Engine().GetField("CmdTestCount").GetValue(null) >= 2);
+        Assert.Equal(commands + 1, (int)Engine().GetField("CmdTestCount").GetValue(null));
     }
 
     [Fact]
