@@ -97,7 +97,7 @@ namespace DocCenterUI.View
         {
             Content = new TextBlock { Name = "FTUBarTips", Text = DocCenterViewModel.Instance.FTUBarTipsState, Focusable = true };
             AddHandler(Keyboard.GotKeyboardFocusEvent, new KeyboardFocusChangedEventHandler((sender, e) =>
-                DocCenterViewModel.Instance.SetHapID(((FrameworkElement)e.NewFocus).Name)));
+                DocCenterViewModel.Instance.SetHapID((e.NewFocus as FrameworkElement)?.Name)));
         }
     }
 }
