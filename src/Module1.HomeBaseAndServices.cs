@@ -30,7 +30,6 @@ using QBPayments;
 using QBPayments.InvoiceIntuit;
 using QBPayments.PaymentsIdentity;
 using WPFTransactionsCommon.DataAccess;
-using hx = QBExpenseTrackerViewModelEventWrapper;
 
 internal unsafe partial class Module1
 {
@@ -141,7 +140,7 @@ internal unsafe partial class Module1
         {
             // The handle inside the wrapper must be freed before its 4-byte block is deleted,
             // because Free reads and then writes that block.
-            ExpenseTrackerEventHandleFree((hx*)ptr);
+            ExpenseTrackerEventHandleFree(ptr);
             delete(ptr, 4U);
         }
     }
@@ -151,7 +150,7 @@ internal unsafe partial class Module1
         // The handle is always freed; the memory itself is released only when bit 0 of deleteFlag
         // is set. For example, flag 1 frees both, and flag 0 frees only the handle, leaving the
         // caller to own the storage.
-        ExpenseTrackerEventHandleFree((hx*)@object);
+        ExpenseTrackerEventHandleFree(@object);
         if ((deleteFlag & 1U) != 0U)
         {
             delete(@object, 4U);
@@ -161,7 +160,7 @@ internal unsafe partial class Module1
 
     internal static void QBExpenseTrackerViewModelEventWrapperDestruct(QBExpenseTrackerViewModelEventWrapper* @object)
     {
-        ExpenseTrackerEventHandleFree((hx*)@object);
+        ExpenseTrackerEventHandleFree(@object);
     }
 
     internal static void BillTrackerViewModelAddUpdateDeleteVendorName(BillTrackerViewModel* @object, char* vendorName, int operation)
@@ -273,7 +272,7 @@ internal unsafe partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static hx* ExpenseTrackerEventHandleAssign(hx* @object, QBExpenseTrackerViewModelEvent value)
+    internal static QBExpenseTrackerViewModelEventWrapper* ExpenseTrackerEventHandleAssign(QBExpenseTrackerViewModelEventWrapper* @object, QBExpenseTrackerViewModelEvent value)
     {
         // The first 4 bytes of the object hold a GCHandle stored as a 32-bit int, so this layout
         // only works in a 32-bit process.
@@ -286,7 +285,7 @@ internal unsafe partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static void ExpenseTrackerEventHandleFree(hx* @object)
+    internal static void ExpenseTrackerEventHandleFree(QBExpenseTrackerViewModelEventWrapper* @object)
     {
         // Freeing a handle twice or freeing a zero slot throws, so each slot must be freed exactly
         // once after Alloc.
@@ -299,7 +298,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical, DebuggerStepThrough]
-    internal static hx* ExpenseTrackerEventHandleAlloc(hx* @object)
+    internal static QBExpenseTrackerViewModelEventWrapper* ExpenseTrackerEventHandleAlloc(QBExpenseTrackerViewModelEventWrapper* @object)
     {
         // Allocates a handle with no target; Assign fills it in later. Until then the target is
         // null.
@@ -424,7 +423,7 @@ internal unsafe partial class Module1
         return @object;
     }
 
-    internal static void HomeBaseWindowSetCompanyInfo(std.bz* strHomeBaseInfo)
+    internal static void HomeBaseWindowSetCompanyInfo(std.basic_string* strHomeBaseInfo)
     {
         var flag = Globals.m_homebaseview != null;
         if (flag)
@@ -483,7 +482,7 @@ internal unsafe partial class Module1
         return (HWND__*)hostWnd.ToPointer();
     }
 
-    internal static void HomeBaseWindowRefreshAppStatus(std.bz* serviceId)
+    internal static void HomeBaseWindowRefreshAppStatus(std.basic_string* serviceId)
     {
         var flag = Globals.m_homebaseview != null;
         if (flag)
@@ -502,7 +501,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void HomeBaseWindowLoadServiceAndLaunch(std.bz* serviceName, std.bz* serviceId, std.bz* serviceSubtypeId)
+    internal static void HomeBaseWindowLoadServiceAndLaunch(std.basic_string* serviceName, std.basic_string* serviceId, std.basic_string* serviceSubtypeId)
     {
         // Each of the three strings is resolved with the same inline-or-pointer rule as above, at
         // offset 20 and threshold 16.
@@ -975,7 +974,7 @@ internal unsafe partial class Module1
 
     internal static IUSHelper* IUSHelperConstruct(IUSHelper* @object)
     {
-        var slot = (ht*)@new(4U);
+        var slot = (IUSIntegratorHandle*)@new(4U);
         *(int*)slot = (int)(IntPtr)GCHandle.Alloc(new IUSIntegratorClass());
         *(int*)@object = (int)slot;
         return @object;
@@ -1019,7 +1018,7 @@ internal unsafe partial class Module1
             {
                 // Company info is read fresh from the integrator held by the GCHandle in the first
                 // 4 bytes of this object. A null result is logged and the update is abandoned.
-                realm = IUSHelperGetIntegrator((ht*)*(int*)@object).ReadCompanyInfo(false);
+                realm = IUSHelperGetIntegrator((IUSIntegratorHandle*)*(int*)@object).ReadCompanyInfo(false);
                 var flag2 = realm == null;
                 if (flag2)
                 {
@@ -1034,7 +1033,7 @@ internal unsafe partial class Module1
                 array[0].taxIdentifierValue = new string(ein);
                 realm.taxIdentifier = array;
                 // The realm is passed by ref, so the integrator may replace the local instance.
-                IUSHelperGetIntegrator((ht*)*(int*)@object).UpdateCompanyInfoToServer(ref realm);
+                IUSHelperGetIntegrator((IUSIntegratorHandle*)*(int*)@object).UpdateCompanyInfoToServer(ref realm);
             }
             else
             {
@@ -1063,7 +1062,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static IUSIntegratorClass IUSHelperGetIntegrator(ht* @object)
+    internal static IUSIntegratorClass IUSHelperGetIntegrator(IUSIntegratorHandle* @object)
     {
         // The integrator lives behind a GCHandle stored as a 32-bit int at the start of the
         // helper. The cast throws if the target is not an IUSIntegratorClass.

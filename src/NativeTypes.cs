@@ -153,6 +153,12 @@ internal struct IUSHelper
 {
 }
 
+// Holds the GCHandle of the IUSIntegratorClass that IUSHelperGetIntegrator reads.
+[StructLayout(LayoutKind.Sequential, Size = 4)]
+internal struct IUSIntegratorHandle
+{
+}
+
 [StructLayout(LayoutKind.Sequential, Size = 4)]
 internal struct MergeVendorsWindow
 {
@@ -198,18 +204,12 @@ internal struct QBWPFTransactionWrapper
 {
 }
 
-// Holds the GCHandle of the IUSIntegratorClass that IUSHelperGetIntegrator reads.
-[StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct ht
-{
-}
-
 namespace std
 {
     // A 32-bit std::string: a 16-byte buffer (the text inline, or a pointer to it), size at 16,
     // capacity at 20.
     [StructLayout(LayoutKind.Sequential, Size = 24)]
-    internal struct bz
+    internal struct basic_string
     {
     }
 

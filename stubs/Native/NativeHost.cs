@@ -97,9 +97,9 @@ internal static unsafe class NativeHost
     }
 
     // A 32-bit std::string of ANSI text: inline below 16 characters, else behind a pointer.
-    internal static std.bz* NewStdString(string text)
+    internal static std.basic_string* NewStdString(string text)
     {
-        std.bz* block = (std.bz*)Allocate(24);
+        std.basic_string* block = (std.basic_string*)Allocate(24);
         byte* chars = text.Length < 16 ? (byte*)block : (byte*)Allocate((uint)text.Length + 1);
         if (text.Length >= 16)
         {
