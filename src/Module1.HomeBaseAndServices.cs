@@ -322,7 +322,7 @@ internal unsafe partial class Module1
         return @object;
     }
 
-    internal static bool abr;
+    internal static bool ExpenseTrackerIsRunning;
 
     internal static HWND__* ExpenseTrackerWindowCreate(HWND__* parent, int x, int y, int width, int height)
     {
@@ -335,7 +335,7 @@ internal unsafe partial class Module1
         qb2WPFBridge.Show(new QBExpenseTrackerView());
         // The running flag is set only after Show returns, so an exception during Show leaves it
         // unchanged.
-        abr = true;
+        ExpenseTrackerIsRunning = true;
         var hostWnd = qb2WPFBridge.GetHostWnd();
         // Returns the bridge's host window handle, not the parent.
         return (HWND__*)hostWnd.ToPointer();
@@ -343,13 +343,13 @@ internal unsafe partial class Module1
 
     internal static void ExpenseTrackerWindowSetRunning([MarshalAs(UnmanagedType.U1)] bool isRunning)
     {
-        abr = isRunning;
+        ExpenseTrackerIsRunning = isRunning;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool ExpenseTrackerWindowIsRunning()
     {
-        return abr;
+        return ExpenseTrackerIsRunning;
     }
 
     internal static MergeVendorsWindow* MergeVendorsWindowCopy(MergeVendorsWindow* @object, MergeVendorsWindow* other)
@@ -379,7 +379,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static bool abs;
+    internal static bool MergeVendorsIsRunning;
 
     internal static HWND__* MergeVendorsWindowCreate(HWND__* parent, int x, int y, int width, int height)
     {
@@ -389,20 +389,20 @@ internal unsafe partial class Module1
         // The parent is set before Show, as with the expense tracker window.
         MergeVendorsDataRepository.Instance.QBParent = intPtr2;
         qb2WPFBridge.Show(new MergeVendorsUIWizard());
-        abs = true;
+        MergeVendorsIsRunning = true;
         var hostWnd = qb2WPFBridge.GetHostWnd();
         return (HWND__*)hostWnd.ToPointer();
     }
 
     internal static void MergeVendorsWindowSetRunning([MarshalAs(UnmanagedType.U1)] bool isRunning)
     {
-        abs = isRunning;
+        MergeVendorsIsRunning = isRunning;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool MergeVendorsWindowIsRunning()
     {
-        return abs;
+        return MergeVendorsIsRunning;
     }
 
     internal static HWND__* HomeBaseWindowGetHandle(HomeBaseWindow* @object)
@@ -666,17 +666,17 @@ internal unsafe partial class Module1
         QuickBaseLogger.LogInsightsTabClickInfo(id);
     }
 
-    internal static bool abt;
+    internal static bool HomePageInsightsIsRunning;
 
     internal static void HomePageInsightsWindowSetRunning([MarshalAs(UnmanagedType.U1)] bool isRunning)
     {
-        abt = isRunning;
+        HomePageInsightsIsRunning = isRunning;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool HomePageInsightsWindowIsRunning()
     {
-        return abt;
+        return HomePageInsightsIsRunning;
     }
 
     internal static void HomePageInsightsWindowHomePageResized(int width, int height)
@@ -811,7 +811,7 @@ internal unsafe partial class Module1
         Exception ex = null;
         try
         {
-            var text = new string(bvj());
+            var text = new string(GetCompanyFileConnectionString());
             // Multi-user mode is queried here rather than taken from the caller, unlike the other
             // flags.
             var iSMultiUserMode = IPDFactIsMultiUserMode();

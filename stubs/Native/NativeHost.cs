@@ -45,7 +45,7 @@ internal unsafe partial class Module1
         *(int*)collection = 0;
     }
 
-    internal static char* bvj()
+    internal static char* GetCompanyFileConnectionString()
     {
         return NativeHost.ConnectionStringBlock;
     }
