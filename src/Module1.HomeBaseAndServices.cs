@@ -1044,13 +1044,13 @@ internal unsafe partial class Module1
         {
             TraceMessage.Error("FeaturesInterop IUSHelper.cpp: IUSIntegratorException occurred in UpdateEINToRealm function: " + ex.Message);
         }
-        catch (IUSWrapperException ex2)
+        catch (IUSWrapperException ex)
         {
-            TraceMessage.Error("FeaturesInterop IUSHelper.cpp: IUSWrapperException occurred in UpdateEINToRealm function: " + ex2.Message);
+            TraceMessage.Error("FeaturesInterop IUSHelper.cpp: IUSWrapperException occurred in UpdateEINToRealm function: " + ex.Message);
         }
-        catch (Exception ex3)
+        catch (Exception ex)
         {
-            TraceMessage.Error("FeaturesInterop IUSHelper.cpp: Exception occurred in UpdateEINToRealm function: " + ex3.Message);
+            TraceMessage.Error("FeaturesInterop IUSHelper.cpp: Exception occurred in UpdateEINToRealm function: " + ex.Message);
         }
     }
 

@@ -70,13 +70,13 @@ internal unsafe partial class Module1
          }
      }
 
-     internal static unsafe void* __delete_d(QBBatchDeleteTransactionViewModelEventWrapper* e, uint A_0)
+     internal static unsafe void* __delete_d(QBBatchDeleteTransactionViewModelEventWrapper* e, uint deleteFlag)
      {
          QBBatchDeleteTransactionViewModelEventWrapper_ref_cleanup(e);
          // Bit 0 of the flags decides whether the memory is deleted as well as cleaned up. With
          // bit 0 clear, only the GCHandle is freed and the caller keeps the storage, for example a
          // member or stack object.
-         if ((A_0 & 1u) != 0u)
+         if ((deleteFlag & 1u) != 0u)
          {
              delete((void*)e, 4u);
          }
@@ -228,9 +228,9 @@ internal unsafe partial class Module1
     /// <summary>
     /// The copy shares the same parent HWND value; no handle is duplicated.
     /// </summary>
-    internal static unsafe BatchDeleteTransactionWindow* __ctor_d(BatchDeleteTransactionWindow* e, BatchDeleteTransactionWindow* A_0)
+    internal static unsafe BatchDeleteTransactionWindow* __ctor_d(BatchDeleteTransactionWindow* e, BatchDeleteTransactionWindow* other)
     {
-        *(int*)e = *(int*)A_0;
+        *(int*)e = *(int*)other;
         return e;
     }
 
@@ -333,7 +333,7 @@ internal unsafe partial class Module1
 
 
 
-    internal static unsafe CompanyInfoEditViewModel* ctor_d(CompanyInfoEditViewModel* e, CompanyInfoEditViewModel* A_0)
+    internal static unsafe CompanyInfoEditViewModel* ctor_d(CompanyInfoEditViewModel* e, CompanyInfoEditViewModel* other)
     {
         return e;
     }
@@ -401,10 +401,10 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe void* __delete_d(CompanyInfoEditViewModelEventWrapper* e, uint A_0)
+    internal static unsafe void* __delete_d(CompanyInfoEditViewModelEventWrapper* e, uint deleteFlag)
     {
         CompanyInfoEditViewModelEventWrapper_ref_cleanup(e);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlag & 1u) != 0u)
         {
             delete((void*)e, 4u);
         }
@@ -450,9 +450,9 @@ internal unsafe partial class Module1
         return (HWND__*)*(int*)e;
     }
 
-    internal static unsafe CompanyInfoEditWindow* ctor_d(CompanyInfoEditWindow* e, CompanyInfoEditWindow* A_0)
+    internal static unsafe CompanyInfoEditWindow* ctor_d(CompanyInfoEditWindow* e, CompanyInfoEditWindow* other)
     {
-        *(int*)e = *(int*)A_0;
+        *(int*)e = *(int*)other;
         return e;
     }
 
@@ -465,7 +465,7 @@ internal unsafe partial class Module1
     /// Handles no messages and returns zero for every one.
     /// </summary>
     internal static IntPtr CompanyInfoEditWindowProc(IntPtr hwnd,
-        int msg, IntPtr __unnamed002, IntPtr lParam, ref bool __unnamed004)
+        int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
     {
         return System.IntPtr.Zero;
     }
@@ -497,7 +497,7 @@ internal unsafe partial class Module1
     //            ConfigureFeaturesWindow Functions
     //***********************************************
 
-    internal static unsafe ConfigureFeaturesWindow* ConfigureFeaturesWindow_CreateInstance(ConfigureFeaturesWindow* e, ConfigureFeaturesWindow* A_0)
+    internal static unsafe ConfigureFeaturesWindow* ConfigureFeaturesWindow_CreateInstance(ConfigureFeaturesWindow* e, ConfigureFeaturesWindow* other)
     {
         return e;
     }
@@ -643,20 +643,20 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe void* destruct_d(DocCenterCommonStateWrapper* e, uint A_0)
+    internal static unsafe void* destruct_d(DocCenterCommonStateWrapper* e, uint deleteFlag)
     {
         DocCenterCommonStateWrapper_ref_cleanup(e);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlag & 1u) != 0u)
         {
             delete((void*)e, 4u);
         }
         return (void*)e;
     }
 
-    internal static unsafe void* __delete_d(DocRecommendation* e, uint A_0)
+    internal static unsafe void* __delete_d(DocRecommendation* e, uint deleteFlag)
     {
         DocRecommendation_Destruct(e);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlag & 1u) != 0u)
         {
             delete((void*)e, 4u);
         }
@@ -827,10 +827,10 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe void* __delete_d(DocCenterViewModelEventsWrapper* e, uint A_0)
+    internal static unsafe void* __delete_d(DocCenterViewModelEventsWrapper* e, uint deleteFlag)
     {
         DocCenterViewModelEventsWrapper_ref_cleanup(e);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlag & 1u) != 0u)
         {
             delete((void*)e, 4u);
         }
@@ -871,12 +871,12 @@ internal unsafe partial class Module1
         return e;
     }
 
-    internal static unsafe DocCenterWindow* DocCenterWindow_DocCenterWindow(DocCenterWindow* e, DocCenterWindow* A_0)
+    internal static unsafe DocCenterWindow* DocCenterWindow_DocCenterWindow(DocCenterWindow* e, DocCenterWindow* other)
     {
         return e;
     }
 
-    internal static unsafe DocCenterWindow* ctor_d(DocCenterWindow* e, DocCenterWindow* A_0)
+    internal static unsafe DocCenterWindow* ctor_d(DocCenterWindow* e, DocCenterWindow* other)
     {
         return e;
     }
@@ -917,7 +917,7 @@ internal unsafe partial class Module1
     }
 
     internal static IntPtr DocCenterWindow_Proc(IntPtr hwnd,
-        int msg, IntPtr __unnamed002, IntPtr lParam, ref bool __unnamed004)
+        int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
     {
         // Message 2 is WM_DESTROY: the running flag is cleared before the cleanup call, so a query
         // made during cleanup already reports the window as closed.
@@ -969,10 +969,10 @@ internal unsafe partial class Module1
 
     }
 
-    internal static unsafe void* destruct_d(DocItemWrapper* e, uint A_0)
+    internal static unsafe void* destruct_d(DocItemWrapper* e, uint deleteFlag)
     {
         DocItemWrapper_ref_cleanup(e);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlag & 1u) != 0u)
         {
             delete((void*)e, 4u);
         }
