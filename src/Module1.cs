@@ -248,19 +248,16 @@ internal unsafe partial class Module1
     {
         BDTUI.QBBDTDeleteVoidSummary qBBDTDeleteVoidSummary = new BDTUI.QBBDTDeleteVoidSummary();
         WindowInteropHelper windowInteropHelper = new WindowInteropHelper(qBBDTDeleteVoidSummary);
-        IntPtr intPtr;
-        IntPtr intPtr2 = new IntPtr((void*)parent);
         // The owner must be set before ShowDialog so the dialog stays above the native window and
         // is minimized with it.
-        windowInteropHelper.Owner = intPtr2;
+        windowInteropHelper.Owner = (IntPtr)parent;
         if (qBBDTDeleteVoidSummary != null)
         {
              qBBDTDeleteVoidSummary.DeleteVoidResultXML = new string(message);          
-            intPtr = new IntPtr((void*)parent);
-            qBBDTDeleteVoidSummary.QBParent = intPtr;
+            qBBDTDeleteVoidSummary.QBParent = (IntPtr)parent;
            
-            qBBDTDeleteVoidSummary.Width = (double)width;
-            qBBDTDeleteVoidSummary.Height = (double)height;
+            qBBDTDeleteVoidSummary.Width = width;
+            qBBDTDeleteVoidSummary.Height = height;
             qBBDTDeleteVoidSummary.ShowDialog();
         }
 
@@ -288,8 +285,7 @@ internal unsafe partial class Module1
         QBBDTDataRepository.Instance.QBParent = (IntPtr)parent;
         qB2WPFBridge.Show(new QBBDTView());
         BDTIsRunning = true;
-        IntPtr intPtr = qB2WPFBridge.GetHostWnd();
-        return (HWND__*)(void*)intPtr;
+        return (HWND__*)qB2WPFBridge.GetHostWnd();
     }
 
     internal static void BDT_DefaultFilterOptionView(
@@ -505,22 +501,18 @@ internal unsafe partial class Module1
     //Function to create the Configure Features Window
     internal static unsafe HWND__* CreateConfigureFeaturesDialog(HWND__* parent, int x, int y, int width, int height)
     {
-        IntPtr intPtr;
-
         // The bridge positions the control within the native parent using the given rectangle.
         QB2WPFBridge wPFBridge = new QB2WPFBridge((System.IntPtr)parent, x, y, width, height);
 
-        intPtr = new IntPtr((void*)parent);
         // The subscription manager builds the control with the parent handle, not with the
         // bridge's host window.
-        SubscriptionFeaturesSetup spUC = SubscriptionFeaturesManager.Instance.GetSubscriptionFeatureWindow(intPtr);
+        SubscriptionFeaturesSetup spUC = SubscriptionFeaturesManager.Instance.GetSubscriptionFeatureWindow((IntPtr)parent);
 
         ConfigureFeaturesGlobals.m_subscriptionFeaturesSetupUserControl = spUC;
 
-        IntPtr intPtr2 = new IntPtr((void*)parent);
         // Despite the field name, this stores the native parent handle, not the bridge's host
         // window. Visibility checks therefore test the parent.
-        ConfigureFeaturesGlobals.m_featuresSetupHostWindow = intPtr2;
+        ConfigureFeaturesGlobals.m_featuresSetupHostWindow = (IntPtr)parent;
 
         wPFBridge.Show(spUC);
 
@@ -539,7 +531,7 @@ internal unsafe partial class Module1
         // Reports 1 only while the stored window still exists and is visible; a destroyed or
         // hidden window reports 0 even if a setup was left running. The IsWindow check comes first
         // because the stored handle can outlive its window.
-        HWND__* ptrWindow = (HWND__*)((System.IntPtr)ConfigureFeaturesGlobals.m_featuresSetupHostWindow).ToPointer();
+        HWND__* ptrWindow = (HWND__*)ConfigureFeaturesGlobals.m_featuresSetupHostWindow.ToPointer();
         if (ptrWindow != null)
         {
             if (0 != IsWindow(ptrWindow))
@@ -558,7 +550,7 @@ internal unsafe partial class Module1
 
     internal static unsafe int AdvancedPricingSetupInProgress()
     {
-        HWND__* ptrWindow = (HWND__*)((System.IntPtr)ConfigureFeaturesGlobals.m_featuresSetupHostWindow).ToPointer();
+        HWND__* ptrWindow = (HWND__*)ConfigureFeaturesGlobals.m_featuresSetupHostWindow.ToPointer();
         if (ptrWindow != null)
         {
             if (0 != IsWindow(ptrWindow))
