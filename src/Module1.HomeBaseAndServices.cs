@@ -193,11 +193,9 @@ internal unsafe partial class Module1
     internal static void BillTrackerViewModelAddNewTxnEntity(BillTrackerViewModel* @object, QBWPFTransactionWrapper* ptrQbTxnEntity)
     {
         // A null entity pointer or a loader that has not been created yet makes this a no-op.
-        var flag = ptrQbTxnEntity != null;
-        if (flag)
+        if (ptrQbTxnEntity != null)
         {
-            var flag2 = WPFEntityLoaderFactory.WPFEntityLoaderBT != null;
-            if (flag2)
+            if (WPFEntityLoaderFactory.WPFEntityLoaderBT != null)
             {
                 WPFEntityLoaderFactory.WPFEntityLoaderBT.AddNewTxnEntity((QBAllIncomeTransactionEntity)QBWPFTransactionWrapper_GetTxnModel(ptrQbTxnEntity));
             }
@@ -206,11 +204,9 @@ internal unsafe partial class Module1
 
     internal static void BillTrackerViewModelAddNewXMLEntity(BillTrackerViewModel* @object, char* moneybarXML)
     {
-        var flag = moneybarXML != null;
-        if (flag)
+        if (moneybarXML != null)
         {
-            var flag2 = WPFEntityLoaderFactory.WPFEntityLoaderBT != null;
-            if (flag2)
+            if (WPFEntityLoaderFactory.WPFEntityLoaderBT != null)
             {
                 WPFEntityLoaderFactory.WPFEntityLoaderBT.AddNewXMLEntity(new string(moneybarXML));
             }
@@ -219,11 +215,9 @@ internal unsafe partial class Module1
 
     internal static void BillTrackerViewModelUpdateXMLEntity(BillTrackerViewModel* @object, char* moneybarXML)
     {
-        var flag = moneybarXML != null;
-        if (flag)
+        if (moneybarXML != null)
         {
-            var flag2 = WPFEntityLoaderFactory.WPFEntityLoaderBT != null;
-            if (flag2)
+            if (WPFEntityLoaderFactory.WPFEntityLoaderBT != null)
             {
                 WPFEntityLoaderFactory.WPFEntityLoaderBT.UpdateXMLEntity(new string(moneybarXML));
             }
@@ -232,8 +226,7 @@ internal unsafe partial class Module1
 
     internal static void BillTrackerViewModelRefreshCacheList(BillTrackerViewModel* @object)
     {
-        var flag = WPFEntityLoaderFactory.WPFEntityLoaderBT != null;
-        if (flag)
+        if (WPFEntityLoaderFactory.WPFEntityLoaderBT != null)
         {
             WPFEntityLoaderFactory.WPFEntityLoaderBT.RefreshCacheListOnLinkedTransChange();
         }
@@ -241,11 +234,9 @@ internal unsafe partial class Module1
 
     internal static void BillTrackerViewModelUpdateTxnEntity(BillTrackerViewModel* @object, QBWPFTransactionWrapper* ptrQbTxnEntity)
     {
-        var flag = ptrQbTxnEntity != null;
-        if (flag)
+        if (ptrQbTxnEntity != null)
         {
-            var flag2 = WPFEntityLoaderFactory.WPFEntityLoaderBT != null;
-            if (flag2)
+            if (WPFEntityLoaderFactory.WPFEntityLoaderBT != null)
             {
                 WPFEntityLoaderFactory.WPFEntityLoaderBT.UpdateTxnEntity((QBAllIncomeTransactionEntity)QBWPFTransactionWrapper_GetTxnModel(ptrQbTxnEntity));
             }
@@ -254,8 +245,7 @@ internal unsafe partial class Module1
 
     internal static void BillTrackerViewModelDeleteTxnEntity(BillTrackerViewModel* @object, int txnId)
     {
-        var flag = WPFEntityLoaderFactory.WPFEntityLoaderBT != null;
-        if (flag)
+        if (WPFEntityLoaderFactory.WPFEntityLoaderBT != null)
         {
             // The int id is widened to long; negative ids keep their sign.
             WPFEntityLoaderFactory.WPFEntityLoaderBT.DeleteTxnEntity((long)txnId);
@@ -264,8 +254,7 @@ internal unsafe partial class Module1
 
     internal static void BillTrackerViewModelDeleteTxnCompleted(BillTrackerViewModel* @object)
     {
-        var flag = WPFEntityLoaderFactory.WPFEntityLoaderBT != null;
-        if (flag)
+        if (WPFEntityLoaderFactory.WPFEntityLoaderBT != null)
         {
             WPFEntityLoaderFactory.WPFEntityLoaderBT.DeleteTxnCompleted();
         }
@@ -326,12 +315,10 @@ internal unsafe partial class Module1
 
     internal static HWND__* ExpenseTrackerWindowCreate(HWND__* parent, int x, int y, int width, int height)
     {
-        var intPtr = new IntPtr(parent);
-        var qb2WPFBridge = new QB2WPFBridge(intPtr, x, y, width, height);
-        var intPtr2 = new IntPtr(parent);
+        var qb2WPFBridge = new QB2WPFBridge(new IntPtr(parent), x, y, width, height);
         // The parent handle is stored in the repository before Show, so the view can use it while
         // it loads.
-        QBExpenseTrackerDataRepository.Instance.QBParent = intPtr2;
+        QBExpenseTrackerDataRepository.Instance.QBParent = new IntPtr(parent);
         qb2WPFBridge.Show(new QBExpenseTrackerView());
         // The running flag is set only after Show returns, so an exception during Show leaves it
         // unchanged.
@@ -383,11 +370,9 @@ internal unsafe partial class Module1
 
     internal static HWND__* MergeVendorsWindowCreate(HWND__* parent, int x, int y, int width, int height)
     {
-        var intPtr = new IntPtr(parent);
-        var qb2WPFBridge = new QB2WPFBridge(intPtr, x, y, width, height);
-        var intPtr2 = new IntPtr(parent);
+        var qb2WPFBridge = new QB2WPFBridge(new IntPtr(parent), x, y, width, height);
         // The parent is set before Show, as with the expense tracker window.
-        MergeVendorsDataRepository.Instance.QBParent = intPtr2;
+        MergeVendorsDataRepository.Instance.QBParent = new IntPtr(parent);
         qb2WPFBridge.Show(new MergeVendorsUIWizard());
         MergeVendorsIsRunning = true;
         var hostWnd = qb2WPFBridge.GetHostWnd();
@@ -425,8 +410,7 @@ internal unsafe partial class Module1
 
     internal static void HomeBaseWindowSetCompanyInfo(std.basic_string* strHomeBaseInfo)
     {
-        var flag = Globals.m_homebaseview != null;
-        if (flag)
+        if (Globals.m_homebaseview != null)
         {
             // The 32-bit value at byte offset 20 decides where the characters live. When it is
             // below 16, the text sits inline at the start of the object; otherwise the first 4
@@ -449,8 +433,7 @@ internal unsafe partial class Module1
 
     internal static void HomeBaseWindowCleanup()
     {
-        var flag = Globals.m_homebaseview != null;
-        if (flag)
+        if (Globals.m_homebaseview != null)
         {
             // The view is cleaned up first, then the view model, and the global is cleared last,
             // so later calls take the null path and skip.
@@ -462,8 +445,7 @@ internal unsafe partial class Module1
 
     internal static void HomeBaseWindowSetRegistrationStatus()
     {
-        var flag = Globals.m_homebaseview != null;
-        if (flag)
+        if (Globals.m_homebaseview != null)
         {
             Globals.m_homebaseview.SetRegistrationStatus();
         }
@@ -471,8 +453,7 @@ internal unsafe partial class Module1
 
     internal static HWND__* HomeBaseWindowCreate(HWND__* parent, int x, int y, int width, int height)
     {
-        var intPtr = new IntPtr(parent);
-        var qb2WPFBridge = new QB2WPFBridge(intPtr, x, y, width, height);
+        var qb2WPFBridge = new QB2WPFBridge(new IntPtr(parent), x, y, width, height);
         var homeBaseView = new HomeBaseView();
         // The view is published in Globals before Show, so calls made during Show already see it.
         // The other HomeBase entry points do nothing while it is null.
@@ -484,8 +465,7 @@ internal unsafe partial class Module1
 
     internal static void HomeBaseWindowRefreshAppStatus(std.basic_string* serviceId)
     {
-        var flag = Globals.m_homebaseview != null;
-        if (flag)
+        if (Globals.m_homebaseview != null)
         {
             var small = 16u > *(uint*)((byte*)serviceId + 20);
             sbyte* str;
@@ -793,104 +773,43 @@ internal unsafe partial class Module1
 
     internal static void IPDFactInvokeCmdTest()
     {
-        Exception ex = null;
         try
         {
             InvokeFactEngineAPIMethod(IPDFactConstants.AssemblyName, IPDFactConstants.TypeName, IPDFactConstants.CmdTestMethodName, null);
         }
-        catch (Exception ex2)
+        catch (Exception ex)
         {
-            ex = ex2;
             TraceMessage.Error("FeaturesInterop IPDFactInterop.cpp: Exception occurs while loading FactsEngine.API.dll " + ex);
         }
     }
 
     internal static void IPDFactInvokeNotifyQBStatus([MarshalAs(UnmanagedType.U1)] bool bOptInStatus, [MarshalAs(UnmanagedType.U1)] bool bCFOpen, [MarshalAs(UnmanagedType.U1)] bool bServerMode, [MarshalAs(UnmanagedType.U1)] bool bControlledRelease, [MarshalAs(UnmanagedType.U1)] bool bIPDFactsEnabledForMultiUser)
     {
-        object[] methodParameters = null;
-        Exception ex = null;
         try
         {
-            var text = new string(GetCompanyFileConnectionString());
+            var connectionString = new string(GetCompanyFileConnectionString());
             // Multi-user mode is queried here rather than taken from the caller, unlike the other
             // flags.
-            var iSMultiUserMode = IPDFactIsMultiUserMode();
+            var isMultiUserMode = IPDFactIsMultiUserMode();
             var dictionary = new Dictionary<string, string>();
             // The version is formatted with the invariant culture so the value is always "1",
             // whatever the user's locale.
             dictionary.Add(IPDFactConstants.APIVersionString, string.Format(CultureInfo.InvariantCulture, "{0}", 1));
-            dictionary.Add(IPDFactConstants.ConnectionString, text);
-            string value;
+            dictionary.Add(IPDFactConstants.ConnectionString, connectionString);
             // Booleans are sent as lowercase "true" or "false" strings. The keys must all be
             // distinct, because Dictionary.Add throws on a duplicate key.
-            if (bOptInStatus)
-            {
-                value = "true";
-            }
-            else
-            {
-                value = "false";
-            }
-            dictionary.Add(IPDFactConstants.OptInStatus, value);
-            string value2;
-            if (bCFOpen)
-            {
-                value2 = "true";
-            }
-            else
-            {
-                value2 = "false";
-            }
-            dictionary.Add(IPDFactConstants.CFOpen, value2);
-            string value3;
-            if (iSMultiUserMode)
-            {
-                value3 = "true";
-            }
-            else
-            {
-                value3 = "false";
-            }
-            dictionary.Add(IPDFactConstants.MultiUserMode, value3);
-            string value4;
-            if (bServerMode)
-            {
-                value4 = "true";
-            }
-            else
-            {
-                value4 = "false";
-            }
-            dictionary.Add(IPDFactConstants.ServerMode, value4);
-            string value5;
-            if (bControlledRelease)
-            {
-                value5 = "true";
-            }
-            else
-            {
-                value5 = "false";
-            }
-            dictionary.Add(IPDFactConstants.ControlledRelease, value5);
-            string value6;
-            if (bIPDFactsEnabledForMultiUser)
-            {
-                value6 = "true";
-            }
-            else
-            {
-                value6 = "false";
-            }
-            dictionary.Add(IPDFactConstants.IPDFactsEnabledForMultiUser, value6);
-            var array = new object[1];
-            array[0] = dictionary;
+            dictionary.Add(IPDFactConstants.OptInStatus, bOptInStatus ? "true" : "false");
+            dictionary.Add(IPDFactConstants.CFOpen, bCFOpen ? "true" : "false");
+            dictionary.Add(IPDFactConstants.MultiUserMode, isMultiUserMode ? "true" : "false");
+            dictionary.Add(IPDFactConstants.ServerMode, bServerMode ? "true" : "false");
+            dictionary.Add(IPDFactConstants.ControlledRelease, bControlledRelease ? "true" : "false");
+            dictionary.Add(IPDFactConstants.IPDFactsEnabledForMultiUser, bIPDFactsEnabledForMultiUser ? "true" : "false");
             // The dictionary is wrapped as the single argument of the invoked method.
-            methodParameters = array;
+            var methodParameters = new object[] { dictionary };
             InvokeFactEngineAPIMethod(IPDFactConstants.AssemblyName, IPDFactConstants.TypeName, IPDFactConstants.MethodName, methodParameters);
         }
-        catch (Exception ex2)
+        catch (Exception ex)
         {
-            ex = ex2;
             TraceMessage.Error("Error in IPDFact::InvokeNotifyQBStatus " + ex);
         }
     }
@@ -898,8 +817,7 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IPDFactIsMultiUserMode()
     {
-        var proxyToQb = new ProxyToQb();
-        return proxyToQb.IsMultiUserMode();
+        return new ProxyToQb().IsMultiUserMode();
     }
 
     internal static void InvokeFactEngineAPIMethod(string assemblyName, string typeName, string methodName, object[] methodParameters)
@@ -908,18 +826,17 @@ internal unsafe partial class Module1
         {
             // The assembly is looked up next to this executing assembly, not on the probing path
             // or in the current directory.
-            var text = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), assemblyName);
-            var flag = !File.Exists(text);
-            if (flag)
+            var assemblyPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), assemblyName);
+            if (!File.Exists(assemblyPath))
             {
                 // A missing assembly is only logged at Info level and is not treated as an error.
-                TraceMessage.Info(string.Format("FeaturesInterop IPDFactInterop.cpp: Unable to find assembly {0} with path:{1}", assemblyName, text));
+                TraceMessage.Info(string.Format("FeaturesInterop IPDFactInterop.cpp: Unable to find assembly {0} with path:{1}", assemblyName, assemblyPath));
             }
             else
             {
                 // Invoke with a null target requires the method to be static. A missing type or
                 // method gives a null reference, which the catch below logs.
-                Assembly.LoadFile(text).GetType(typeName).GetMethod(methodName)
+                Assembly.LoadFile(assemblyPath).GetType(typeName).GetMethod(methodName)
                     .Invoke(null, methodParameters);
             }
         }
@@ -927,12 +844,7 @@ internal unsafe partial class Module1
         {
             // All failures, including exceptions thrown inside the invoked method, are logged and
             // swallowed here, so callers never see them.
-            var array = new object[4];
-            array[0] = typeName;
-            array[1] = methodName;
-            array[2] = assemblyName;
-            array[3] = ex.ToString();
-            TraceMessage.Error(string.Format("FeaturesInterop IPDFactInterop.cpp: Exception invoking {0}.{1} in assembly {2}; Error:{3}", array));
+            TraceMessage.Error(string.Format("FeaturesInterop IPDFactInterop.cpp: Exception invoking {0}.{1} in assembly {2}; Error:{3}", typeName, methodName, assemblyName, ex.ToString()));
         }
     }
 
@@ -956,11 +868,9 @@ internal unsafe partial class Module1
     {
         // The URL is copied into a managed string before the window is built.
         var ipnreconcileWPFWindow = new IPNReconcileWPFWindow(new string(url));
-        var flag = ipnreconcileWPFWindow != null;
-        if (flag)
+        if (ipnreconcileWPFWindow != null)
         {
-            var intPtr = new IntPtr(parent);
-            ipnreconcileWPFWindow.QBParent = intPtr;
+            ipnreconcileWPFWindow.QBParent = new IntPtr(parent);
             ipnreconcileWPFWindow.Left = x;
             ipnreconcileWPFWindow.Top = y;
             ipnreconcileWPFWindow.Width = width;
@@ -989,8 +899,7 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IUSHelperDoesGrantExist(IUSHelper* @object, char* offeringId)
     {
-        var result = false;
-        return result;
+        return false;
     }
 
     internal static void IUSHelperUpdateEINToRealm(IUSHelper* @object, char* ein)
@@ -1019,8 +928,7 @@ internal unsafe partial class Module1
                 // Company info is read fresh from the integrator held by the GCHandle in the first
                 // 4 bytes of this object. A null result is logged and the update is abandoned.
                 realm = IUSHelperGetIntegrator((IUSIntegratorHandle*)*(int*)@object).ReadCompanyInfo(false);
-                var flag2 = realm == null;
-                if (flag2)
+                if (realm == null)
                 {
                     TraceMessage.Error("FeaturesInterop IUSHelper.cpp: Error reading company info in UpdateEINToRealm");
                     return;
