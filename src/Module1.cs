@@ -62,11 +62,11 @@ internal unsafe partial class Module1
          // The outer wrapper's first 4 bytes hold a pointer to the inner event wrapper. The inner
          // handle is freed before its 4-byte block is deleted, so the managed target is released
          // even though native memory goes away.
-         QBBatchDeleteTransactionViewModelEventWrapper* num = (QBBatchDeleteTransactionViewModelEventWrapper*)*(int*)e;
-         if (num != null)
+         QBBatchDeleteTransactionViewModelEventWrapper* ptrBatchDeleteVM = (QBBatchDeleteTransactionViewModelEventWrapper*)*(int*)e;
+         if (ptrBatchDeleteVM != null)
          {
-             QBBatchDeleteTransactionViewModelEventWrapper_ref_cleanup(num);
-             delete((void*)num, 4u);
+             QBBatchDeleteTransactionViewModelEventWrapper_ref_cleanup(ptrBatchDeleteVM);
+             delete((void*)ptrBatchDeleteVM, 4u);
          }
      }
 
